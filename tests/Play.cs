@@ -72,6 +72,9 @@ sealed class Play : IDisposable
 
 	public void Dispose()
 	{
-		Directory.Delete(folder, true);
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
 	}
 }
