@@ -184,8 +184,8 @@ public class ranking : MonoBehaviour
         if (GUI.Button(position, "上一行", this.BgButton))
         {
             this.isFind = true;
-            // Moving up past the first row of a mode jumps to row 0 of the previous mode; at the
-            // first row of mode 0 the change is undone, so the position never goes below the
+            // Moving up past the first row of a mode goes to the last row of the previous mode; at
+            // the first row of mode 0 the change is undone, so the position never goes below the
             // start.
             this.startRow--;
             if (this.startRow < 0)
@@ -198,7 +198,7 @@ public class ranking : MonoBehaviour
                 }
                 else
                 {
-                    this.startRow = 0;
+                    this.startRow = length - 1;
                 }
             }
         }

@@ -46,10 +46,15 @@ sealed class Play : IDisposable
 	}
 
 	/// <summary>Taps the middle of what Find gives, then lets two frames pass.</summary>
-	public void Press(string name, int frames = 2)
+	public void Press(string name)
 	{
-		Rect r = Find(name).rect;
-		Do(FormattableString.Invariant($"tap {r.x + r.width / 2} {r.y + r.height / 2}"), "frames " + frames);
+		Tap(Find(name));
+	}
+
+	public void Tap(GUICall call)
+	{
+		Rect r = call.rect;
+		Do(FormattableString.Invariant($"tap {r.x + r.width / 2} {r.y + r.height / 2}"), "frames 2");
 	}
 
 	public void Type(string field, string text)
