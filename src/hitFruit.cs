@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Attached to a fruit; a knife trigger slices it for a point and a coloured splash, while falling
-/// unsliced costs points and a life.
+/// unsliced costs a point and a life.
 /// </summary>
 public class hitFruit : MonoBehaviour {
 
@@ -96,12 +96,11 @@ public class hitFruit : MonoBehaviour {
 					}
 					Destroy (gameObject);
 					Destroy(myxRed,1);
-					// Score never goes below 0; in mode 1 a miss takes a second point along with a
-					// life while lives stay at least 1.
+					// Score never goes below 0; in mode 1 a miss also takes a life while lives stay
+					// at least 1.
 					if(score.score>0)score.score--;
 					if (data.gameMode == 1 && mode.life>1) {
 						mode.life--;
-						if(score.score>0)score.score--;
 					}
 				}
 			} else {

@@ -92,10 +92,11 @@ public class showButton : MonoBehaviour {
 			rect1.x = rect1.x+rect.height;
 			if (GUI.Button (rect1,"", RegainButton)){
 				isPause=false;
-				// isBgSoundPause is never cleared, so a later resume plays music even if it was
-				// not playing at that pause.
+				// isBgSoundPause is cleared once the music restarts, so a later resume plays music
+				// only if it was playing at that pause.
 				if(isBgSoundPause){
 					data.bgSound.Play();
+					isBgSoundPause=false;
 				}
 				Time.timeScale=1;
 			}
