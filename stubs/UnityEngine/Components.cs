@@ -74,14 +74,12 @@ namespace UnityEngine
 		public float startWidth;
 	}
 
+	/// <summary>The blade's trail animation; nothing is drawn, so playing it only answers whether it could start.</summary>
 	public sealed class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-
 		public bool Play()
 		{
-			isPlaying = enabled;
-			return isPlaying;
+			return enabled;
 		}
 	}
 
