@@ -27,7 +27,8 @@ public sealed class Game
 	public bool Run(string line)
 	{
 		int comment = line.IndexOf('#');
-		string[] words = (comment >= 0 ? line.Substring(0, comment) : line).Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+		string command = (comment >= 0 ? line.Substring(0, comment) : line).Trim();
+		string[] words = command.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 		{
 			return true;
@@ -60,7 +61,7 @@ public sealed class Game
 				Engine.Background();
 				break;
 			case "texture":
-				LoadTexture(line.Trim().Substring("texture".Length).Trim());
+				LoadTexture(command.Substring("texture".Length).Trim());
 				break;
 			case "show":
 				output.Write(Show());

@@ -25,7 +25,7 @@ public static class Scenes
 		music.loop = true;
 		music.playOnAwake = false;
 		GameObject helper = Engine.Prefab("TextureToFile");
-		TextureToFile textureToFile = helper.AddComponent<TextureToFile>();
+		TextureToFile textureToFile = Fill(helper.AddComponent<TextureToFile>());
 		textureToFile.clearColor = Color.white;
 		textureToFile.lessColor = new Color(0.5f, 0.5f, 0.5f);
 		new GameObject("UnDestroy").AddComponent<UnDestroy>().DontDestroy = new[] { data, helper };

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Attached to a fruit; a knife trigger slices it for a point and a coloured splash, while falling
-/// unsliced costs a point and a life.
+/// unsliced costs a point and, in Life mode, a life.
 /// </summary>
 public class hitFruit : MonoBehaviour {
 

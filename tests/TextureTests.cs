@@ -25,13 +25,16 @@ public class TextureTests
 	public void DClearsTheClearColourAndLClearsColoursBelowTheLessColour()
 	{
 		using Play play = new Play();
+		play.Do("key D", "frames 1", "key L", "frames 1");
+		Assert.True(File.Exists(Path.Combine(play.folder, "Texture1.png")));
+		Assert.Empty(Engine.errors);
 		Texture2D source = new Texture2D(3, 1);
 		source.SetPixels(new[] { Color.white, new Color(0.2f, 0.4f, 0.1f), new Color(0.2f, 0.6f, 0.1f) });
 		Directory.CreateDirectory(Path.Combine(play.folder, "in"));
 		string input = Path.Combine(play.folder, "in", "logo.png");
 		File.WriteAllBytes(input, source.EncodeToPNG());
 		string output = Path.Combine(play.folder, "logo.png");
-		play.Do("texture " + input, "key D", "frames 1");
+		play.Do("texture " + input + " # the logo", "key D", "frames 1");
 		Assert.Equal(new byte[] { 0, 255, 255 }, Png(output).Data.Where((b, i) => i % 4 == 3));
 		Assert.Contains("clear Texture Color :RGBA(1.000, 1.000, 1.000, 1.000)", play.log.ToString());
 		play.Do("key L", "frames 1");

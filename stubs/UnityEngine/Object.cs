@@ -141,9 +141,7 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public AudioSource audio { get { return gameObject.audio; } }
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 
 		public T GetComponent<T>() where T : Component
 		{
