@@ -17,12 +17,12 @@ public class end : MonoBehaviour {
 		gameData GD=GameObject.Find("GameData(Clone)").GetComponent<gameData>();
 		
 		// Saved scores are written only for a new best in this mode. They are updated, then
-		// sorted, then reloaded, in that order.
+		// sorted; the mode's ranking is then reloaded from the file whatever the score.
 		if(GD.userScore>GD.modeHighestScore[GD.gameMode]){
 			GD.UpdateScore();
 			GD.DescendingOrder();
-			GD.GetUserData();
 		}
+		GD.GetUserData();
 		
 		// When muted, the menu clip is assigned but not started.
 		if(GD.isMute){

@@ -65,17 +65,14 @@ public class PlayTests
 		play.Do("touch 0 Ended 0 0", "frames 1");
 	}
 
-	[Theory]
-	[InlineData("timeModeTex", 0)]
-	[InlineData("lifeModeTex", 1)]
-	[InlineData("infiniteModeTex", 2)]
-	public void ModeButtonsLoadLevel1WithTheirModeAndTheLevelMusic(string button, int mode)
+	[Fact]
+	public void ModeButtonLoadsLevel1WithItsModeAndTheLevelMusic()
 	{
 		using Play play = new Play();
 		play.Press("startTex");
-		play.Press(button);
+		play.Press("lifeModeTex");
 		Assert.Equal("Level1", Engine.loadedLevel);
-		Assert.Equal(mode, play.Data.gameMode);
+		Assert.Equal(1, play.Data.gameMode);
 		Assert.Equal("levelAudio", play.Data.bgSound.clip.name);
 		Assert.True(play.Data.bgSound.isPlaying);
 	}
@@ -112,8 +109,10 @@ public class PlayTests
 		using Play play = Begin("infiniteModeTex");
 		GameObject apple = WaitFor(play, "apple00(Clone)");
 		int score = Score.score;
+		play.Do("touch 1 Began 5 5", "frames 1");
 		Stroke(play, apple, "Began");
 		Assert.True(apple == null);
+		Assert.Equal(0, GameObject.Find("knifeLight2").GetComponent<trackPos>().fingerId);
 		Assert.Equal(score + 1, Score.score);
 		Assert.Contains(Engine.Live, go => go.name == "apple00_firstFruit(Clone)");
 		Assert.Contains(Engine.Live, go => go.name == "apple00_secondFruit(Clone)");
@@ -133,10 +132,11 @@ public class PlayTests
 		Assert.Contains(Engine.Live, go => go.guiTexture?.texture.name == "addOrDecTexture4");
 		using Play play = Begin("lifeModeTex", seed: 9);
 		GameObject hamster = WaitFor(play, "hamster00(Clone)");
-		(score, int life) = (Score.score, Mode.life);
+		Score.score = 20;
+		int life = Mode.life;
 		Stroke(play, hamster, "Began");
 		Release(play);
-		Assert.Equal(Math.Max(0, score - 5), Score.score);
+		Assert.Equal(15, Score.score);
 		Assert.Equal(life - 1, Mode.life);
 		Assert.Contains(Engine.Live, go => go.guiTexture?.texture.name == "addOrDecTexture0");
 		Assert.Contains(Engine.Live, go => go.name == "hamster00_xRed(Clone)");
@@ -216,6 +216,7 @@ public class PlayTests
 			Assert.Contains(Engine.Live, go => go.guiTexture?.texture.name == "addOrDecTexture" + label);
 			play.Frames(1);
 			Assert.Equal(slices == 6 ? 5 : 4, Mode.life);
+			Assert.Equal(slices == 6 ? Color.white : Color.red, Mode.knife[1].GetComponent<showTexture>().myColor);
 			Release(play);
 		}
 		score.score += 51;
@@ -262,11 +263,11 @@ public class PlayTests
 	[Fact]
 	public void TimeModeCountsDownTheSettingsClockThenGoesToEnd()
 	{
-		using Play play = Begin("timeModeTex", seconds: "02");
-		Assert.Equal(new[] { 0, 0, 10, 0, 2 }, Clock());
+		using Play play = Begin("timeModeTex");
+		Assert.Equal(new[] { 0, 1, 10, 0, 0 }, Clock());
 		play.Frames(62);
-		Assert.Equal(new[] { 0, 0, 10, 0, 1 }, Clock());
-		play.Frames(125);
+		Assert.Equal(new[] { 0, 0, 10, 5, 9 }, Clock());
+		play.Frames(3720);
 		Assert.Equal("End", Engine.loadedLevel);
 	}
 

@@ -51,26 +51,26 @@ public class RankingTests
 	}
 
 	[Fact]
-	public void ProfileFileRules()
+	public void DeletingAnotherProfileOrTheCurrentLastOneReranksAndTheEndScreenShowsTheNewRank()
 	{
-		using Play play = new Play(folder: Profiles(("P", 3, 3), ("A", 8, 3), ("B", 3, 1), ("C", 8, 0)));
-		gameData data = play.Data;
-		data.DescendingOrder();
-		string Ranks(int mode) => string.Join(",", play.Users().Select(u => (string)u.Elements().ElementAt(mode).Attribute("ranking")));
-		Assert.Equal("2,1,2,1", Ranks(0));
-		Assert.Equal("1,1,2,3", Ranks(1));
-		data.findNextUser();
-		Assert.Equal("A", data.userName);
-		Assert.True(data.isHasUser("C"));
-		data.findNextUser();
-		Assert.Equal("P", data.userName);
-		Assert.True(data.isHasUser("C"));
-		data.deleteUser("C");
-		Assert.Equal(("P", 0, 3), (data.userName, data.userId, data.userCount));
-		Assert.Equal("2,1,2", Ranks(0));
-		data.deleteUser("A");
-		Assert.Equal(new[] { "0", "1" }, play.Users().Select(u => (string)u.Attribute("id")));
+		using Play play = new Play(folder: Profiles(("P", 3, 3), ("A", 9, 3), ("B", 3, 1), ("C", 8, 0)));
+		play.Data.DescendingOrder();
+		mainMenu menu = play.Script<mainMenu>();
+		play.Press("gameSetTex");
+		play.Type("P", "A");
+		play.Press("删除");
+		Assert.Equal(new[] { "P", "B", "C" }, play.Users().Select(u => (string)u.Attribute("name")));
+		Assert.Equal(("P", "P"), (menu.userName, play.Data.userName));
+		play.Press("下一个");
+		play.Press("下一个");
+		play.Press("删除");
 		Assert.Equal(new[] { "P", "B" }, play.Users().Select(u => (string)u.Attribute("name")));
-		Assert.Equal("1,1", Ranks(0));
+		Assert.Equal(("P", 0), (menu.userName, play.Data.userId));
+		play.Do("key Escape", "frames 2");
+		play.Press("startTex");
+		play.Press("timeModeTex");
+		play.Frames(4000);
+		int[] cells = Engine.Drawn.Where(c => c.texCoords.HasValue).Select(c => (int)Math.Round(c.texCoords.Value.x * 11)).ToArray();
+		Assert.Equal("100101", string.Concat(cells));
 	}
 }

@@ -30,6 +30,9 @@ public class StartTests
 		using Play later = new Play(folder: first.folder);
 		Assert.Equal("Zed", later.Data.userName);
 		Assert.Single(later.Users());
+		File.WriteAllText(file, "<userData><allUsers /></userData>");
+		using Play empty = new Play(folder: first.folder);
+		Assert.Equal("Player1", (string)Assert.Single(empty.Users()).Attribute("name"));
 	}
 
 	[Fact]
