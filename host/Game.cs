@@ -54,7 +54,7 @@ public sealed class Game
 				Engine.Press(Enum.Parse<KeyCode>(words[1]));
 				break;
 			case "touch":
-				string[] touch = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				string[] touch = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				Engine.SetTouch(int.Parse(touch[1]), Enum.Parse<TouchPhase>(touch[2]), Number(touch[3]), Number(touch[4]));
 				break;
 			case "background":

@@ -45,6 +45,12 @@ sealed class Play : IDisposable
 		return Engine.Drawn.Any(c => c.text == name || c.texture?.name == name || c.style?.name == name);
 	}
 
+	/// <summary>The digit-strip cells that the last frame drew, in order: 10 is the leading glyph.</summary>
+	public static string Cells()
+	{
+		return string.Concat(Engine.Drawn.Where(c => c.texCoords.HasValue).Select(c => (int)Math.Round(c.texCoords.Value.x * 11)));
+	}
+
 	/// <summary>Taps the middle of what Find gives, then lets two frames pass.</summary>
 	public void Press(string name)
 	{

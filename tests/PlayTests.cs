@@ -314,8 +314,7 @@ public class PlayTests
 		int best = play.Data.userScore;
 		Assert.True(best > 0);
 		Assert.Equal(best, (int)play.Users()[0].Elements().First().Attribute("highestScore"));
-		int[] cells = Engine.Drawn.Where(c => c.texCoords.HasValue).Select(c => (int)Math.Round(c.texCoords.Value.x * 11)).ToArray();
-		Assert.Equal("10" + best + "101", string.Concat(cells));
+		Assert.Equal("10" + best + "101", Play.Cells());
 		Assert.Equal("menuAudio", play.Data.bgSound.clip.name);
 		Assert.True(play.Data.bgSound.isPlaying);
 		play.Do("key Escape", "frames 2");

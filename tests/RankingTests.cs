@@ -70,7 +70,6 @@ public class RankingTests
 		play.Press("startTex");
 		play.Press("timeModeTex");
 		play.Frames(4000);
-		int[] cells = Engine.Drawn.Where(c => c.texCoords.HasValue).Select(c => (int)Math.Round(c.texCoords.Value.x * 11)).ToArray();
-		Assert.Equal("100101", string.Concat(cells));
+		Assert.Equal("100101", Play.Cells());
 	}
 }
