@@ -32,7 +32,7 @@ public class mainMenu : MonoBehaviour
 	public int showPage;
 	/// <summary>
 	/// Page that Escape and the dialog buttons return to. OnGUI resets it to the main menu whenever
-	/// a sub-page closes.
+	/// a sub-page closes, and while the mode or settings page shows.
 	/// </summary>
 	public int backPage;
 	private float offset;
@@ -209,6 +209,9 @@ public class mainMenu : MonoBehaviour
 				}
 				else if (showPage == GameSetPage)
 				{
+					// Reset on each repaint before any warning sets it, so a dismissed warning
+					// comes back here and a later Escape leaves for the main menu.
+					backPage = MainMenuPage;
 					if (this.gameObject.GetComponent<gameSet>().showGameSet())
 					{
 						showPage = MainMenuPage;

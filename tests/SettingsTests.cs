@@ -94,6 +94,8 @@ public class SettingsTests
 		Assert.Equal("Player1", play.Script<mainMenu>().userName);
 		play.Press("确定");
 		Assert.Equal(mainMenu.GameSetPage, play.Script<mainMenu>().showPage);
+		play.Do("key Escape", "frames 2");
+		Assert.Equal(mainMenu.MainMenuPage, play.Script<mainMenu>().showPage);
 		Assert.Single(play.Users());
 	}
 
