@@ -126,11 +126,11 @@ public class TextureToFile:MonoBehaviour
 	void ClearLessColor(Color c)
 	{
 
-		// Works on Texture1 itself, not a copy, so the source texture must be readable and is
-		// modified in place.
-		Texture2D output=Texture1;
+		// Works on a copy of Texture1, as ClearTextureColor does, so the copy can be destroyed
+		// after saving while Texture1 stays for the next press.
+		Texture2D output=new Texture2D(Texture1.width,Texture1.height);
 		
-		Color[] TextureColors=output.GetPixels();
+		Color[] TextureColors=Texture1.GetPixels();
 		
 		for (int i= 0;i<TextureColors.Length ;i++)
 		{

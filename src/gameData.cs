@@ -308,8 +308,11 @@ public class gameData: MonoBehaviour
 				}//end foreach
 				if (blDelete)
 				{
-					// Rankings are recomputed from the saved file.
+					// Rankings are recomputed from the saved file, so the document is read again.
 					DescendingOrder();
+					xmlDoc.Load(userDataFile);
+					user = xmlDoc.DocumentElement.FirstChild;
+					userList = user.ChildNodes;
 
 					//if delete current user
 					if (name == userName)
@@ -332,6 +335,11 @@ public class gameData: MonoBehaviour
 							modeHighestScore[m] = Convert.ToInt32(gameMode.GetAttribute("highestScore"));
 						}
 					}//end is current user
+					else if (deleteId < userId)
+					{
+						// The current user came after the deleted one, so its id moved down too.
+						userId--;
+					}
 				}//end if blDelete
 			}//end if has user
 		}//end if file exit

@@ -112,9 +112,13 @@ public class showButton : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Going to the background pauses the game with the music paused too.
+	/// Going to the background pauses the game with the music paused too; the call with a
+	/// not-paused status, on resume or at launch, changes nothing.
 	/// </summary>
-	void OnApplicationPause(){
+	void OnApplicationPause(bool pauseStatus){
+		if(!pauseStatus){
+			return;
+		}
 		gameData data = GameObject.Find ("GameData(Clone)").GetComponent<gameData> ();
 		isPause = true;
 		if(data.bgSound.isPlaying){

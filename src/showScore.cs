@@ -101,7 +101,7 @@ public class showScore : MonoBehaviour {
 			}
 			myAddOrDec[index]=Instantiate(addOrDecObject,new Vector3(0,0,-9),Quaternion.identity)as GameObject;
 			text3DRect.height=Screen.height*0.15f;
-			text3DRect.width=text3DRect.height/addOrDecTexture[0].height*addOrDecTexture[4].width;
+			text3DRect.width=text3DRect.height/addOrDecTexture[0].height*addOrDecTexture[0].width;
 			text3DRect.x=text3DPos.x-text3DRect.width/2;
 			text3DRect.y=text3DPos.y-text3DRect.height/2;
 			myAddOrDec[index].guiTexture.pixelInset=text3DRect;

@@ -332,6 +332,7 @@ public class PlayTests
 	public void PauseStopsPlayAndItsMenuResumesRestartsOrLeaves()
 	{
 		using Play play = Begin("infiniteModeTex");
+		Assert.Equal((1f, false), (Time.timeScale, play.Script<showButton>().isPause));
 		AudioSource music = play.Data.bgSound;
 		GameObject item = WaitFor(play, go => go.GetComponent<hitFruit>() != null)[0];
 		foreach (string pause in new[] { "PauseButton", "key Escape", "background" })

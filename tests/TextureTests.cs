@@ -39,6 +39,7 @@ public class TextureTests
 		Assert.Contains("clear Texture Color :RGBA(1.000, 1.000, 1.000, 1.000)", play.log.ToString());
 		play.Do("key L", "frames 1");
 		Assert.Equal(new byte[] { 255, 0, 255 }, Png(output).Data.Where((b, i) => i % 4 == 3));
+		Assert.True(play.Script<TextureToFile>().Texture1 != null);
 		Assert.Contains("clear Texture Color :RGBA(0.500, 0.500, 0.500, 1.000)", play.log.ToString());
 	}
 }

@@ -178,9 +178,11 @@ namespace UnityEngine
 			return copy;
 		}
 
+		/// <summary>As in Unity, OnApplicationPause(false) follows Awake: the app is running, not paused.</summary>
 		internal override void Awoken()
 		{
 			Engine.Send(this, "Awake");
+			Engine.Send(this, "OnApplicationPause", false);
 		}
 
 		public void StartCoroutine(IEnumerator routine)
