@@ -23,7 +23,7 @@ public class ranking : MonoBehaviour
         this.startRow = 0;
         this.showMode = 0;
         // Screens narrower than 1200 pixels use the small font for buttons and labels.
-        if (Screen.width < 0x4b0)
+        if (Screen.width < 1200)
         {
             this.BgButton.font = this.smallFont;
             this.myLabel.font = this.smallFont;
@@ -41,70 +41,70 @@ public class ranking : MonoBehaviour
     /// </summary>
     public bool showRanking()
     {
-        float single = (float) (Screen.width / 2);
-        gameData component = GameObject.Find("GameData(Clone)").GetComponent<gameData>();
-        Rect position = new Rect(0f, 0f, 0f, 0f);
-        Rect rect2 = new Rect(0f, 0f, 0f, 0f);
-        bool flag = false;
-        position.width = Screen.width * 0.6f;
-        position.height = Screen.height * 0.14f;
-        position.x = single - (position.width / 2f);
-        position.y = Screen.height * 0.03f;
-        GUI.DrawTexture(position, this.titleBg);
-        position.height = Screen.height * 0.1f;
+        float centerX = Screen.width / 2;
+        gameData gameData = GameObject.Find("GameData(Clone)").GetComponent<gameData>();
+        Rect rect = new Rect(0f, 0f, 0f, 0f);
+        Rect boxRect = new Rect(0f, 0f, 0f, 0f);
+        bool isBack = false;
+        rect.width = Screen.width * 0.6f;
+        rect.height = Screen.height * 0.14f;
+        rect.x = centerX - rect.width / 2f;
+        rect.y = Screen.height * 0.03f;
+        GUI.DrawTexture(rect, this.titleBg);
+        rect.height = Screen.height * 0.1f;
         // Scales the title image to 10 percent of screen height while keeping its aspect ratio.
-        position.width = (position.height / ((float) this.rankingTitle.height)) * this.rankingTitle.width;
-        position.x = single - (position.width / 2f);
-        position.y = Screen.height * 0.05f;
-        GUI.DrawTexture(position, this.rankingTitle);
+        rect.width = (rect.height / this.rankingTitle.height) * this.rankingTitle.width;
+        rect.x = centerX - rect.width / 2f;
+        rect.y = Screen.height * 0.05f;
+        GUI.DrawTexture(rect, this.rankingTitle);
         if (Screen.width < 800)
         {
-            rect2.width = Screen.width * 0.9f;
+            boxRect.width = Screen.width * 0.9f;
         }
         else
         {
-            rect2.width = Screen.width * 0.8f;
+            boxRect.width = Screen.width * 0.8f;
         }
-        rect2.height = Screen.height * 0.6f;
-        rect2.x = single - (rect2.width / 2f);
-        rect2.y = Screen.height * 0.22f;
-        GUI.BeginGroup(rect2);
-        GUI.Box(new Rect(0f, 0f, rect2.width, rect2.height), string.Empty);
-        float height = Screen.height * 0.12f;
-        float num3 = rect2.width * 0.02f;
+        boxRect.height = Screen.height * 0.6f;
+        boxRect.x = centerX - boxRect.width / 2f;
+        boxRect.y = Screen.height * 0.22f;
+        GUI.BeginGroup(boxRect);
+        GUI.Box(new Rect(0f, 0f, boxRect.width, boxRect.height), string.Empty);
+        float rowHeight = Screen.height * 0.12f;
+        float intervalX = boxRect.width * 0.02f;
         // Splits the panel into three equal columns with four gaps of 2 percent each, for example
         // width 1000 gives gaps of 20 and columns of 306.67.
-        float num4 = (rect2.width - (num3 * 4f)) / 3f;
+        float columnWidth = (boxRect.width - intervalX * 4f) / 3f;
         this.myLabel.alignment = TextAnchor.MiddleCenter;
-        int length = component.userCount;
-        int num6 = component.modeName.Length;
+        int userCount = gameData.userCount;
+        int modeCount = gameData.modeName.Length;
         this.myLabel.alignment = TextAnchor.MiddleCenter;
         this.myLabel.normal.textColor = Color.yellow;
-        position.x = 0f;
-        position.y = 0f;
-        position.width = rect2.width;
-        position.height = height;
+        rect.x = 0f;
+        rect.y = 0f;
+        rect.width = boxRect.width;
+        rect.height = rowHeight;
         // showMode indexes this class's two-entry modeName array, while the paging limit uses the
         // count from gameData's modeName.
-        GUI.Label(position, this.modeName[this.showMode], this.myLabel);
-        position.x = 0f;
-        position.y += height * 0.8f;
-        position.width = rect2.width;
-        position.height = height * 0.4f;
-        GUI.DrawTexture(position, this.knifeLight);
-        position.y += height * 0.2f;
-        position.width = num4;
-        position.height = height;
-        position.x = num3;
-        GUI.Label(position, this.rankingDataTitle[0], this.myLabel);
-        position.x = (position.x + num4) + num3;
-        GUI.Label(position, this.rankingDataTitle[1], this.myLabel);
-        position.x = (position.x + num4) + num3;
-        GUI.Label(position, this.rankingDataTitle[2], this.myLabel);
+        GUI.Label(rect, this.modeName[this.showMode], this.myLabel);
+        rect.x = 0f;
+        rect.y += rowHeight * 0.8f;
+        rect.width = boxRect.width;
+        rect.height = rowHeight * 0.4f;
+        GUI.DrawTexture(rect, this.knifeLight);
+        rect.y += rowHeight * 0.2f;
+        rect.width = columnWidth;
+        rect.height = rowHeight;
+        rect.x = intervalX;
+        GUI.Label(rect, this.rankingDataTitle[0], this.myLabel);
+        rect.x = rect.x + columnWidth + intervalX;
+        GUI.Label(rect, this.rankingDataTitle[1], this.myLabel);
+        rect.x = rect.x + columnWidth + intervalX;
+        GUI.Label(rect, this.rankingDataTitle[2], this.myLabel);
         this.myLabel.normal.textColor = Color.white;
-        position.y += height;
-        position.width = num4;
-        position.height = height;
+        rect.y += rowHeight;
+        rect.width = columnWidth;
+        rect.height = rowHeight;
         int index;
         // The ranking lookup runs only when isFind is set, which happens at start and after either
         // paging button, so the three cached rows are reused between clicks.
@@ -119,46 +119,46 @@ public class ranking : MonoBehaviour
                 this.showData[index, 2] = string.Empty;
                 index++;
             }
-            // num8 is the rank being searched for, starting at 1, and num9 scans user indexes;
-            // each user found at that rank fills the next list position, and rows outside startRow
+            // rank is the one being searched for, starting at 1, and userIndex scans the users; each
+            // user found at that rank fills the next list position, and rows outside startRow
             // to startRow+2 are counted but not shown.
-            int num8 = 1;
-            int num9 = 0;
+            int rank = 1;
+            int userIndex = 0;
             index = 0;
-            while (index < length)
+            while (index < userCount)
             {
-                bool flag2 = false;
-                while (num9 < length)
+                bool isFound = false;
+                while (userIndex < userCount)
                 {
-                    if (component.findUserRanking(num9, this.showMode, num8))
+                    if (gameData.findUserRanking(userIndex, this.showMode, rank))
                     {
                         if ((index >= this.startRow) && (index < (this.startRow + 3)))
                         {
-                            int num10 = index - this.startRow;
-                            this.showData[num10, 0] = component.rankingNumber.ToString();
-                            this.showData[num10, 1] = component.rankingUserName;
-                            this.showData[num10, 2] = component.rankingHighestScore.ToString();
+                            int row = index - this.startRow;
+                            this.showData[row, 0] = gameData.rankingNumber.ToString();
+                            this.showData[row, 1] = gameData.rankingUserName;
+                            this.showData[row, 2] = gameData.rankingHighestScore.ToString();
                         }
-                        num9++;
-                        flag2 = true;
+                        userIndex++;
+                        isFound = true;
                         break;
                     }
-                    num9++;
+                    userIndex++;
                 }
-                if (flag2)
+                if (isFound)
                 {
                     index++;
                 }
                 // After a full scan the search moves to the next rank, so several users sharing
                 // one rank are all listed before the next rank begins.
-                if (num9 >= length)
+                if (userIndex >= userCount)
                 {
-                    num9 = 0;
-                    num8++;
+                    userIndex = 0;
+                    rank++;
                 }
                 // Ranks above userCount cannot occur, so the search stops there even when fewer
-                // than length users were placed; the remaining rows stay empty.
-                if (num8 > length)
+                // than userCount users were placed; the remaining rows stay empty.
+                if (rank > userCount)
                 {
                     break;
                 }
@@ -167,21 +167,21 @@ public class ranking : MonoBehaviour
         index = 0;
         while (index < 3)
         {
-            position.x = num3;
-            GUI.Label(position, this.showData[index, 0], this.myLabel);
-            position.x = (position.x + num4) + num3;
-            GUI.Label(position, this.showData[index, 1], this.myLabel);
-            position.x = (position.x + num4) + num3;
-            GUI.Label(position, this.showData[index, 2], this.myLabel);
-            position.y += height;
+            rect.x = intervalX;
+            GUI.Label(rect, this.showData[index, 0], this.myLabel);
+            rect.x = rect.x + columnWidth + intervalX;
+            GUI.Label(rect, this.showData[index, 1], this.myLabel);
+            rect.x = rect.x + columnWidth + intervalX;
+            GUI.Label(rect, this.showData[index, 2], this.myLabel);
+            rect.y += rowHeight;
             index++;
         }
         GUI.EndGroup();
-        position.width = Screen.width * 0.16f;
-        position.height = height;
-        position.x = single - (Screen.width * 0.26f);
-        position.y = Screen.height * 0.83f;
-        if (GUI.Button(position, "上一行", this.BgButton))
+        rect.width = Screen.width * 0.16f;
+        rect.height = rowHeight;
+        rect.x = centerX - Screen.width * 0.26f;
+        rect.y = Screen.height * 0.83f;
+        if (GUI.Button(rect, "上一行", this.BgButton))
         {
             this.isFind = true;
             // Moving up past the first row of a mode goes to the last row of the previous mode; at
@@ -198,30 +198,30 @@ public class ranking : MonoBehaviour
                 }
                 else
                 {
-                    this.startRow = length - 1;
+                    this.startRow = userCount - 1;
                 }
             }
         }
         this.myLabel.alignment = TextAnchor.MiddleCenter;
-        position.width = Screen.width * 0.18f;
-        position.x = single - (position.width / 2f);
+        rect.width = Screen.width * 0.18f;
+        rect.x = centerX - rect.width / 2f;
         // Position counts every mode as userCount rows, for example startRow 1 in mode 1 with 5
         // users gives 1+1+5 = 7 of 2*5 = 10.
-        int num11 = (this.startRow + 1) + (this.showMode * length);
-        int num12 = num6 * length;
-        GUI.Label(position, '<' + num11.ToString() + '/' + num12.ToString() + '>', this.myLabel);
-        position.width = Screen.width * 0.16f;
-        position.x = single + (Screen.width * 0.1f);
-        if (GUI.Button(position, "下一行", this.BgButton))
+        int rowNumber = this.startRow + 1 + this.showMode * userCount;
+        int rowCount = modeCount * userCount;
+        GUI.Label(rect, '<' + rowNumber.ToString() + '/' + rowCount.ToString() + '>', this.myLabel);
+        rect.width = Screen.width * 0.16f;
+        rect.x = centerX + Screen.width * 0.1f;
+        if (GUI.Button(rect, "下一行", this.BgButton))
         {
             this.isFind = true;
             this.startRow++;
             // Moving down past the last row goes to row 0 of the next mode; at the last row of the
             // last mode the change is undone.
-            if (this.startRow >= length)
+            if (this.startRow >= userCount)
             {
                 this.showMode++;
-                if (this.showMode >= num6)
+                if (this.showMode >= modeCount)
                 {
                     this.showMode--;
                     this.startRow--;
@@ -232,14 +232,14 @@ public class ranking : MonoBehaviour
                 }
             }
         }
-        position.width = Screen.width * 0.1f;
-        position.height = position.width;
-        position.x = Screen.width - position.width;
-        position.y = Screen.height - position.height;
-        if (GUI.Button(position, string.Empty, this.BackButton))
+        rect.width = Screen.width * 0.1f;
+        rect.height = rect.width;
+        rect.x = Screen.width - rect.width;
+        rect.y = Screen.height - rect.height;
+        if (GUI.Button(rect, string.Empty, this.BackButton))
         {
-            flag = true;
+            isBack = true;
         }
-        return flag;
+        return isBack;
     }
 }
