@@ -167,8 +167,8 @@ public class gameData: MonoBehaviour
 			xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration("1.0","UTF-8",null));
 			XmlNode root= xmlDoc.CreateNode(XmlNodeType.Element, "userData", string.Empty);
 			xmlDoc.AppendChild(root);
-			XmlNode allUser = xmlDoc.CreateNode(XmlNodeType.Element, "allUsers", string.Empty);
-			root.AppendChild(allUser);
+			XmlNode allUsers = xmlDoc.CreateNode(XmlNodeType.Element, "allUsers", string.Empty);
+			root.AppendChild(allUsers);
 			xmlDoc.Save(userDataFile);
 			userName = "Player1";
 			// saveUser reads userCount for the new id. Here the field has not been set from a
@@ -185,13 +185,13 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(filePath);
-			XmlNode allUsers= xmlDoc.DocumentElement;
+			XmlNode root= xmlDoc.DocumentElement;
 			// The first child of the root is allUsers, and its children are the user elements.
-			XmlNode user = allUsers.FirstChild;
-			if (user.HasChildNodes)
+			XmlNode allUsers = root.FirstChild;
+			if (allUsers.HasChildNodes)
 			{
-				userCount = user.ChildNodes.Count;					
-				XmlNodeList userList = user.ChildNodes;
+				userCount = allUsers.ChildNodes.Count;					
+				XmlNodeList userList = allUsers.ChildNodes;
 				
 				XmlElement subUser= (XmlElement)userList[0];
 				userId = Convert.ToInt32(subUser.GetAttribute("id"));
@@ -222,15 +222,15 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUsers= xmlDoc.DocumentElement;
-			XmlNode user = allUsers.FirstChild;
-			if (user.HasChildNodes)
+			XmlNode root= xmlDoc.DocumentElement;
+			XmlNode allUsers = root.FirstChild;
+			if (allUsers.HasChildNodes)
 			{
 				bool blNextUser = false;
 				int nextId = userId+1;
 				XmlElement subUser;
-				XmlNodeList userList = user.ChildNodes;
-				for (int j =0; j < user.ChildNodes.Count; j++)
+				XmlNodeList userList = allUsers.ChildNodes;
+				for (int j =0; j < allUsers.ChildNodes.Count; j++)
 				{
 					subUser = (XmlElement)userList[j];
 					if (nextId == Convert.ToUInt32(subUser.GetAttribute("id")))
@@ -276,24 +276,24 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUsers= xmlDoc.DocumentElement;
-			XmlNode user = allUsers.FirstChild;
-			if (user.HasChildNodes)
+			XmlNode root= xmlDoc.DocumentElement;
+			XmlNode allUsers = root.FirstChild;
+			if (allUsers.HasChildNodes)
 			{
-				XmlNodeList userList = user.ChildNodes;
+				XmlNodeList userList = allUsers.ChildNodes;
 				XmlElement subUser;
 				int deleteId=0;
 				bool blDelete=false;
-				for (int j =0; j < user.ChildNodes.Count; j++)
+				for (int j =0; j < allUsers.ChildNodes.Count; j++)
 				{
 					subUser = (XmlElement)userList[j];
 					if (name == subUser.GetAttribute("name"))
 					{
 						//deleted user
-						user.RemoveChild(user.ChildNodes[j]);
+						allUsers.RemoveChild(allUsers.ChildNodes[j]);
 						userCount--;
 						//update other users id after deleted user
-						for (int m = j; m < user.ChildNodes.Count; m++)
+						for (int m = j; m < allUsers.ChildNodes.Count; m++)
 						{
 							subUser = (XmlElement)userList[m];
 							int id = Convert.ToInt32(subUser.GetAttribute("id"));
@@ -311,13 +311,13 @@ public class gameData: MonoBehaviour
 					// Rankings are recomputed from the saved file, so the document is read again.
 					DescendingOrder();
 					xmlDoc.Load(userDataFile);
-					user = xmlDoc.DocumentElement.FirstChild;
-					userList = user.ChildNodes;
+					allUsers = xmlDoc.DocumentElement.FirstChild;
+					userList = allUsers.ChildNodes;
 
 					//if delete current user
 					if (name == userName)
 					{
-						if (deleteId < user.ChildNodes.Count)
+						if (deleteId < allUsers.ChildNodes.Count)
 						{
 							subUser = (XmlElement)userList[deleteId];
 						}
@@ -356,13 +356,13 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUsers= xmlDoc.DocumentElement;
-			XmlNode user = allUsers.FirstChild;
-			if (user.HasChildNodes)
+			XmlNode root= xmlDoc.DocumentElement;
+			XmlNode allUsers = root.FirstChild;
+			if (allUsers.HasChildNodes)
 			{
-				XmlNodeList userList = user.ChildNodes;
+				XmlNodeList userList = allUsers.ChildNodes;
 				XmlElement subUser;
-				for (int j =0; j < user.ChildNodes.Count; j++)
+				for (int j =0; j < allUsers.ChildNodes.Count; j++)
 				{
 					subUser = (XmlElement)userList[j];
 					if (name == subUser.GetAttribute("name"))
@@ -398,14 +398,14 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUsers= xmlDoc.DocumentElement;
-			XmlNode user = allUsers.FirstChild;
+			XmlNode root= xmlDoc.DocumentElement;
+			XmlNode allUsers = root.FirstChild;
 			XmlElement element_user = xmlDoc.CreateElement("user");
 			userName=name;
 			userId=userCount;
 			element_user.SetAttribute("id", userId.ToString());
 			element_user.SetAttribute("name", userName);
-			user.AppendChild(element_user);
+			allUsers.AppendChild(element_user);
 			userCount++;
 			//为该玩家创建不同的记录
 			XmlElement element;
@@ -435,8 +435,8 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUser = xmlDoc.DocumentElement;
-			XmlNodeList userList = allUser.FirstChild.ChildNodes;
+			XmlNode root = xmlDoc.DocumentElement;
+			XmlNodeList userList = root.FirstChild.ChildNodes;
 			for (int i = 0, n = userList.Count; i < n; i++){
 				XmlElement user = (XmlElement)userList[i];
 				if (userName == user.GetAttribute("name"))
@@ -457,12 +457,12 @@ public class gameData: MonoBehaviour
 		{		
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUser = xmlDoc.DocumentElement;
-			XmlNodeList userList = allUser.FirstChild.ChildNodes;
+			XmlNode root = xmlDoc.DocumentElement;
+			XmlNodeList userList = root.FirstChild.ChildNodes;
 			int numUser = userList.Count;
 			int[] userId = new int[numUser];		
 			int[] userHighestScore = new int[numUser];		
-			if (allUser.FirstChild.HasChildNodes)
+			if (root.FirstChild.HasChildNodes)
 			{
 				//get all users high score
 				for (int j = 0; j < modeName.Length; j++ )
@@ -537,11 +537,11 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUsers= xmlDoc.DocumentElement;
-			XmlNode user = allUsers.FirstChild;
-			XmlNodeList userList = user.ChildNodes;
+			XmlNode root= xmlDoc.DocumentElement;
+			XmlNode allUsers = root.FirstChild;
+			XmlNodeList userList = allUsers.ChildNodes;
 			int userNumber = userList.Count;
-			if (user.HasChildNodes)
+			if (allUsers.HasChildNodes)
 			{
 				for (int j =0; j < userNumber; j++)
 				{
@@ -570,11 +570,11 @@ public class gameData: MonoBehaviour
 		{
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.Load(userDataFile);
-			XmlNode allUsers= xmlDoc.DocumentElement;
-			XmlNode user = allUsers.FirstChild;
-			if (user.HasChildNodes)
+			XmlNode root= xmlDoc.DocumentElement;
+			XmlNode allUsers = root.FirstChild;
+			if (allUsers.HasChildNodes)
 			{
-				XmlElement subUser = (XmlElement)user.ChildNodes[userIndex];
+				XmlElement subUser = (XmlElement)allUsers.ChildNodes[userIndex];
 				XmlElement gameMode = (XmlElement)subUser.ChildNodes[modeIndex];
 				rankingNumber = Convert.ToInt32(gameMode.GetAttribute("ranking"));
 				if (rankingNumber == ranking)
