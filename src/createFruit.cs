@@ -61,8 +61,7 @@ public class createFruit : MonoBehaviour {
 		leftBottom = Camera.main.ScreenToWorldPoint (myVector3);
 
 		// Stronger than default gravity; launch forces in CreatePosition are sized against it.
-		Vector3 newGravity = new Vector3 (0f, -20f, 0f);
-		Physics.gravity = newGravity;
+		Physics.gravity = new Vector3 (0f, -20f, 0f);
 
 		currentTime = Time.time;
 		lastTime = currentTime;

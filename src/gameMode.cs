@@ -75,12 +75,12 @@ public class gameMode : MonoBehaviour {
 			if (addLife) {
 				// Icon 5-life is the rightmost red one, e.g. life 4 restores knife[1]; life at 6
 				// would index -1.
-				showTexture temp = knife [5 - life].GetComponent<showTexture> ();
-				temp.myColor = Color.white;
+				showTexture icon = knife [5 - life].GetComponent<showTexture> ();
+				icon.myColor = Color.white;
 				life++;
 				addLife = false;
-				Vector3 newPos = Camera.main.ScreenToWorldPoint (new Vector3 (temp.x+temp.width,Screen.height,-9));
-				Vector3 targetPos = Camera.main.ScreenToWorldPoint (new Vector3 (temp.x ,Screen.height-temp.height,-9));
+				Vector3 newPos = Camera.main.ScreenToWorldPoint (new Vector3 (icon.x+icon.width,Screen.height,-9));
+				Vector3 targetPos = Camera.main.ScreenToWorldPoint (new Vector3 (icon.x ,Screen.height-icon.height,-9));
 				newPos.z = -9;
 				targetPos.z = -9;
 				// Two trail slots alternate; a slot still alive from an earlier life is destroyed
@@ -108,8 +108,8 @@ public class gameMode : MonoBehaviour {
 			if (life < 6) {
 				// Marks icons for lost lives red, e.g. life 4 colours knife[1] and knife[0].
 				for (int i = life; i < 6; i++) {
-					showTexture temp = knife [5 - i].GetComponent<showTexture> ();
-					temp.myColor = Color.red;
+					showTexture icon = knife [5 - i].GetComponent<showTexture> ();
+					icon.myColor = Color.red;
 				}
 			}
 			if (life == 1) {
@@ -133,32 +133,32 @@ public class gameMode : MonoBehaviour {
 			float width = Screen.width * 0.03f;
 			float height = Screen.height * 0.1f;
 			
-			string temp;
+			string digits;
 			// Digit strip has 11 cells: 0–9, then the separator at cell 10.
 			float textureRange = 1 / 11.0f;
 			if (minutes < 10) {
-				// Zero-pads to two characters so temp[1] always exists below 100.
-				temp = '0' + minutes.ToString ();
+				// Zero-pads to two characters so digits[1] always exists below 100.
+				digits = '0' + minutes.ToString ();
 			} else {
-				temp = minutes.ToString ();
+				digits = minutes.ToString ();
 			}
-			Rect uvRect = new Rect ((System.Convert.ToInt32 (temp [0]) - 48) * textureRange, 0, textureRange, 1);
+			Rect uvRect = new Rect ((System.Convert.ToInt32 (digits [0]) - 48) * textureRange, 0, textureRange, 1);
 			GUI.DrawTextureWithTexCoords (new Rect (x, y, width, height), digitTexture, uvRect);
-			uvRect = new Rect ((System.Convert.ToInt32 (temp [1]) - 48) * textureRange, 0, textureRange, 1);
+			uvRect = new Rect ((System.Convert.ToInt32 (digits [1]) - 48) * textureRange, 0, textureRange, 1);
 			GUI.DrawTextureWithTexCoords (new Rect (x+width, y, width, height), digitTexture, uvRect);
 			
 			uvRect = new Rect (10 * textureRange, 0, textureRange, 1);
 			GUI.DrawTextureWithTexCoords (new Rect (x+width*2, y, width, height), digitTexture, uvRect);
 			
 			if (seconds < 10) {
-				temp = '0' + seconds.ToString ();
+				digits = '0' + seconds.ToString ();
 			} else {
-				temp = seconds.ToString ();
+				digits = seconds.ToString ();
 			}
 			
-			uvRect = new Rect ((System.Convert.ToInt32 (temp [0]) - 48) * textureRange, 0, textureRange, 1);
+			uvRect = new Rect ((System.Convert.ToInt32 (digits [0]) - 48) * textureRange, 0, textureRange, 1);
 			GUI.DrawTextureWithTexCoords (new Rect (x+width*3, y, width, height), digitTexture, uvRect);
-			uvRect = new Rect ((System.Convert.ToInt32 (temp [1]) - 48) * textureRange, 0, textureRange, 1);
+			uvRect = new Rect ((System.Convert.ToInt32 (digits [1]) - 48) * textureRange, 0, textureRange, 1);
 			GUI.DrawTextureWithTexCoords (new Rect (x+width*4, y, width, height), digitTexture, uvRect);
 		}
 	}

@@ -129,12 +129,12 @@ public class ghostHead : MonoBehaviour {
 				if (!script2.isMute) {
 					GameObject knifeSoundObject = new GameObject ("knifeSoundObject");
 					knifeSoundObject.transform.position = Camera.main.transform.position;
-					AudioSource asO = knifeSoundObject.AddComponent<AudioSource>();
-					asO.clip  = knifeSound;
-					asO.volume = script2.gameVolume;
-					asO.Play();
+					AudioSource knifeAudio = knifeSoundObject.AddComponent<AudioSource>();
+					knifeAudio.clip  = knifeSound;
+					knifeAudio.volume = script2.gameVolume;
+					knifeAudio.Play();
 					// Sound object lives exactly one clip length.
-					Destroy(knifeSoundObject,asO.clip.length);
+					Destroy(knifeSoundObject,knifeAudio.clip.length);
 				}
 
 				isGhostHeadAnimation = true;
@@ -222,8 +222,7 @@ public class ghostHead : MonoBehaviour {
 			// Kinematic without gravity keeps it where StartStealth placed it while bobbing.
 			this.gameObject.rigidbody.isKinematic = true;
 			this.gameObject.rigidbody.useGravity =false;
-			Vector3 my =new Vector3(0f,0f,0f);
-			this.gameObject.transform.localEulerAngles = my;
+			this.gameObject.transform.localEulerAngles = new Vector3(0f,0f,0f);
 			
 			smileSoundObject = new GameObject ("smileSoundObject");
 			ghostHeadSound = smileSoundObject.AddComponent<AudioSource>();

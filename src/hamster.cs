@@ -42,8 +42,6 @@ public class hamster : MonoBehaviour {
 	void Update () {
 		Vector3 myForce=new Vector3(0,0,0);
 
-		Vector3 temp;
-		
 		showButton button = GameObject.Find ("GameObjectScript").GetComponent<showButton> ();
 		showScore score = GameObject.Find ("GameObjectScript").GetComponent<showScore> ();
 		gameMode mode = GameObject.Find ("GameObjectScript").GetComponent<gameMode> ();
@@ -76,7 +74,7 @@ public class hamster : MonoBehaviour {
 				if(!data.isMute){
 					GameObject knifeSoundObject=new GameObject("knifeSoundObject");
 					knifeSoundObject.transform.position = Camera.main.transform.position;
-					AudioSource knifeAudio = knifeSoundObject.AddComponent<AudioSource> () as AudioSource;
+					AudioSource knifeAudio = knifeSoundObject.AddComponent<AudioSource> ();
 					knifeAudio.clip = knifeSound;
 					knifeAudio.volume=data.gameVolume;
 					knifeAudio.Play();
@@ -110,20 +108,15 @@ public class hamster : MonoBehaviour {
 				// Random.Range(1,10) yields 1..9, so 6..9 is 4 of 9 cases for the first split
 				// direction.
 				if (Random.Range (1, 10) > 5) {
-					temp=new Vector3(5,10,0);
-					myFirstFruit.rigidbody.velocity = temp;
-					temp=new Vector3(-8,-10,0);
-					mySecondFruit.rigidbody.velocity = temp;
+					myFirstFruit.rigidbody.velocity = new Vector3(5,10,0);
+					mySecondFruit.rigidbody.velocity = new Vector3(-8,-10,0);
 				} else {
-					temp=new Vector3(-5,10,0);
-					myFirstFruit.rigidbody.velocity = temp;
-					temp=new Vector3(8,-10,0);
-					mySecondFruit.rigidbody.velocity = temp;
+					myFirstFruit.rigidbody.velocity = new Vector3(-5,10,0);
+					mySecondFruit.rigidbody.velocity = new Vector3(8,-10,0);
 				}
 				
-				temp=new Vector3(0,-20,0);
 				// Sets gravity for the whole scene, not just these halves.
-				Physics.gravity = temp;
+				Physics.gravity = new Vector3(0,-20,0);
 				Destroy(myFirstFruit,2);
 				Destroy(mySecondFruit,2);
 				
@@ -146,7 +139,7 @@ public class hamster : MonoBehaviour {
 				if(!data.isMute){
 					GameObject hamsterSoundObject=new GameObject("hamsterSoundObject");
 					hamsterSoundObject.transform.position = Camera.main.transform.position;
-					AudioSource hamsterAudio = hamsterSoundObject.AddComponent<AudioSource> () as AudioSource;
+					AudioSource hamsterAudio = hamsterSoundObject.AddComponent<AudioSource> ();
 					hamsterAudio.volume=data.gameVolume;
 					hamsterAudio.clip = hamsterSound;
 					hamsterAudio.Play();

@@ -42,8 +42,6 @@ public class hitFruit : MonoBehaviour {
 	void Update () {
 		Vector3 myForce=new Vector3(0,0,0);
 		
-		Vector3 temp;
-		
 		showButton button = GameObject.Find ("GameObjectScript").GetComponent<showButton> ();
 		showScore score = GameObject.Find ("GameObjectScript").GetComponent<showScore> ();
 		gameMode mode = GameObject.Find ("GameObjectScript").GetComponent<gameMode> ();
@@ -88,7 +86,7 @@ public class hitFruit : MonoBehaviour {
 					if(!data.isMute){
 						GameObject fallSoundObject=new GameObject("fallSoundObject");
 						fallSoundObject.transform.position = Camera.main.transform.position;
-						AudioSource fallAudio = fallSoundObject.AddComponent<AudioSource> () as AudioSource;
+						AudioSource fallAudio = fallSoundObject.AddComponent<AudioSource> ();
 						fallAudio.clip = fallSound;
 						fallAudio.volume = data.gameVolume;
 						fallAudio.Play();
@@ -107,7 +105,7 @@ public class hitFruit : MonoBehaviour {
 				if(!data.isMute){
 					GameObject knifeSoundObject=new GameObject("knifeSoundObject");
 					knifeSoundObject.transform.position = Camera.main.transform.position;
-					AudioSource knifeAudio = knifeSoundObject.AddComponent<AudioSource> () as AudioSource;
+					AudioSource knifeAudio = knifeSoundObject.AddComponent<AudioSource> ();
 					knifeAudio.clip = knifeSound;
 					knifeAudio.volume=data.gameVolume;
 					knifeAudio.Play();
@@ -141,20 +139,15 @@ public class hitFruit : MonoBehaviour {
 				// Values 6..9 (4 of 9) send the first half right and up, the second left and down;
 				// otherwise mirrored.
 				if (Random.Range (1, 10) > 5) {
-					temp=new Vector3(5,10,0);
-					myFirstFruit.rigidbody.velocity = temp;
-					temp=new Vector3(-8,-10,0);
-					mySecondFruit.rigidbody.velocity = temp;
+					myFirstFruit.rigidbody.velocity = new Vector3(5,10,0);
+					mySecondFruit.rigidbody.velocity = new Vector3(-8,-10,0);
 				} else {
-					temp=new Vector3(-5,10,0);
-					myFirstFruit.rigidbody.velocity = temp;
-					temp=new Vector3(8,-10,0);
-					mySecondFruit.rigidbody.velocity = temp;
+					myFirstFruit.rigidbody.velocity = new Vector3(-5,10,0);
+					mySecondFruit.rigidbody.velocity = new Vector3(8,-10,0);
 				}
 				
-				temp=new Vector3(0,-20,0);
 				// Changes gravity for every rigidbody in the scene.
-				Physics.gravity = temp;
+				Physics.gravity = new Vector3(0,-20,0);
 				Destroy(myFirstFruit,2);
 				Destroy(mySecondFruit,2);
 

@@ -30,7 +30,7 @@ public class mousePos : MonoBehaviour {
 			if (myTouch.phase == TouchPhase.Began) {
 				// At most two fingers are tracked; a third touch gets no trail.
 				for(i=0;i<2;i++){
-					trackPos myTrack = (trackPos)knifeLight[i].GetComponent<trackPos>();
+					trackPos myTrack = knifeLight[i].GetComponent<trackPos>();
 					if(myTrack.isUsing==false){
 						myTrack.fingerId=myTouch.fingerId;
 						myTrack.isUsing=true;

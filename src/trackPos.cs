@@ -24,8 +24,8 @@ public class trackPos : MonoBehaviour {
 	void getTouchInput(){
 		Vector3 touchPosition;
 		bool isUsed=false;
-		CapsuleCollider colCapsule= gameObject.GetComponent<CapsuleCollider>() as CapsuleCollider;
-		TrailRenderer tr= gameObject.GetComponent<TrailRenderer>()as TrailRenderer;
+		CapsuleCollider colCapsule= gameObject.GetComponent<CapsuleCollider>();
+		TrailRenderer tr= gameObject.GetComponent<TrailRenderer>();
 		
 		Touch[] myTouch=Input.touches;
 		
@@ -53,9 +53,9 @@ public class trackPos : MonoBehaviour {
 						colCapsule.enabled=true;
 					}else{
 						tr.time=0.6f;
-						Animation temp=tr.GetComponent<Animation>()as Animation;
-						temp.enabled=true;
-						temp.Play();
+						Animation trailAnimation=tr.GetComponent<Animation>();
+						trailAnimation.enabled=true;
+						trailAnimation.Play();
 					}
 				}
 				break;
