@@ -350,39 +350,39 @@ public class gameSet: MonoBehaviour
 
 	bool isAllChar(string text)
 	{
-		bool clash = false;
+		bool isValid = false;
 		int numLength = text.Length;
 		for (int i = 0; i < numLength; i++ )
 		{
 			if (text[i] >= '0' && text[i] <= '9')
 			{
-				clash = true;		
+				isValid = true;		
 			}else if (text[i] >= 'A' && text[i] <= 'Z'){
-				clash = true;		
+				isValid = true;		
 			}else if (text[i] >= 'a' && text[i] <= 'z'){
-				clash = true;		
+				isValid = true;		
 			}else{
-				clash = false;
+				isValid = false;
 				break;
 			}
 		}
-		return clash;
+		return isValid;
 	}//end isAllChar
 
 	bool isAllDigit(string text)
 	{
-		bool clash = false;
+		bool isValid = false;
 		int numLength = text.Length;
 		for (int i = 0; i < numLength; i++ )
 		{
 			if (text[i] >= '0' && text[i] <= '9'){
-				clash = true;		
+				isValid = true;		
 			}else{
-				clash = false;
+				isValid = false;
 				break;
 			}
 		}
-		return clash;
+		return isValid;
 	}//end isAllDigit
 
 	/// <summary>
